@@ -1,0 +1,84 @@
+using BLDC_CTRL1.Models;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Xml;
+
+namespace BLDC_CTRL1.Common
+{
+    public class MF324PinHelper
+    {
+        /// <summary>
+        /// Resource name is the assembly name plus the Sources folder path. Renaming the assembly
+        /// or moving the file makes the stream null, and XmlReader.Create then throws.
+        /// </summary>
+        private string config = $@"{ Assembly.GetExecutingAssembly().GetName().Name}.Sources.MF324Packages.xml";
+
+        /// <summary>
+        /// Returns an empty list when the chip or package is not found. Pins keep document order.
+        /// </summary>
+        public List<PinDto> GetPins(string chipName, string packName)
+        {
+            var result = new List<PinDto>();
+
+            System.IO.Stream myStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(config);
+
+            // Comments must be skipped, because every child node below is cast to XmlElement and a
+            // comment node would throw.
+            var readerSetting = new XmlReaderSettings() { IgnoreComments = true };
+            XmlReader reader = XmlReader.Create(myStream, readerSetting);
+            XmlDocument doc = new XmlDocument();
+            doc.Load(reader);
+
+            foreach (var chipNode in doc.SelectSingleNode("Config").ChildNodes)
+            {
+                var node1 = (XmlElement)chipNode;
+                if (node1.GetAttribute("Name") == chipName)
+                {
+                    foreach (var packNode in node1.ChildNodes)
+                    {
+                        var node2 = (XmlElement)packNode;
+                        if (node2.GetAttribute("Name") == packName)
+                        {
+                            foreach (var pinNode in node2.ChildNodes)
+                            {
+                                var node3 = (XmlElement)pinNode;
+                                if (node3.GetAttribute("Name") == "Pins")
+                                {
+                                    foreach (var item in node3.ChildNodes)
+                                    {
+                                        var node4 = (XmlElement)item;
+                                        if (node4.GetAttribute("Name") != null)
+                                        {
+                                            var pinTemp = new PinDto();
+                                            pinTemp.PinName = node4.GetAttribute("Name");
+                                            // A missing DefName or FucName entry leaves that
+                                            // property unset. A repeated one overwrites the
+                                            // earlier value.
+                                            foreach (var end in node4.ChildNodes)
+                                            {
+                                                var node5 = (XmlElement)end;
+                                                if (node5.GetAttribute("Name") == "DefName")
+                                                {
+                                                    pinTemp.DefName = node5.GetAttribute("Value");
+                                                }
+                                                if (node5.GetAttribute("Name") == "FucName")
+                                                {
+                                                    pinTemp.FucName = node5.GetAttribute("Value");
+                                                }
+                                            }
+                                            result.Add(pinTemp);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    // Only the first chip with a matching name is read.
+                    break;
+                }
+            }
+            reader.Close();
+            return result;
+        }
+    }
+}
