@@ -198,11 +198,13 @@ namespace BLDC_CTRL1.Common
                                 {
                                     foreach (XmlNode subelem in ele.ChildNodes)
                                     {
-                                        // Only the options are loaded here. DirectionIO itself is
-                                        // not set from Value.
+                                        // Only the options and the default pin are loaded here.
+                                        // DirectionIO itself is not set from Value:
+                                        // SelectDirectionFunction takes the default from DefTable.
                                         motorParas.DirectionIOList.Add(subelem.InnerText);
 
                                     }
+                                    motorParas.DefTable.Add("Direction", ele.GetAttribute("Value"));
                                 }
                                 else if (ele.GetAttribute("Name") == "DirectionTime")
                                 {
