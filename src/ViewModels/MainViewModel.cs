@@ -2669,7 +2669,7 @@ namespace BLDC_CTRL1.ViewModels
             // A default pin is given only when the function has none yet and no other function
             // already holds the default. Switching the function off clears its pin and frees the
             // table entry.
-            if (this.MotorParas.DirectionIOList.IndexOf(this.MotorParas.Direction) != 2)
+            if (this.MotorParas.DirectionList.IndexOf(this.MotorParas.Direction) != 2)
             {
                 this.MotorParas.DirectionIO = "";
                 if (this.PinTable.ContainsKey("Direction"))
@@ -2786,8 +2786,16 @@ namespace BLDC_CTRL1.ViewModels
         }
 
         public CommandBase SelectSpdCtrlCommand { get; set; }
+        /// <summary>
+        /// Reloads the gear and curve targets for the new speed mode (duty in OPENLOOP, RPM
+        /// otherwise), keeps the chosen gear count and redraws the curve.
+        /// </summary>
         private void SelectSpdCtrlFunction(object obj)
         {
+            this.MotorParas.GearSpeed = mf324BldcHelper.GetKeySpdCtrlArgs(this.SelectChip, this.SelectPack, this.MotorParas.SpdCtrlMode);
+            this.MotorParas.SpdCurvesList = mf324BldcHelper.GetCurveSpdCtrlArgs(this.SelectChip, this.SelectPack, this.MotorParas.SpdCtrlMode);
+            this.SelectKeyGearFunction(null);
+            this.DrawCurveGraph();
         }
 
         public CommandBase SelectFgOutCommand { get; set; }

@@ -76,7 +76,7 @@ namespace BLDC_CTRL1.Views
             dialog.Description = "Select Path ...";
             // The path box is only changed when the user confirms, so cancelling keeps the
             // previous folder.
-            if (dialog.ShowDialog() == WinForms.DialogResult.OK)
+            if (dialog.ShowDialog(foreWindow) == WinForms.DialogResult.OK)
             {
                 tb_Path.Text = dialog.SelectedPath;
             }
@@ -615,6 +615,56 @@ namespace BLDC_CTRL1.Views
                 DrawPackage("MF324", cb_PackList.Text, PinList);
             }
             
+        }
+
+        #endregion
+
+        #region 选择后执行命令的下拉框
+
+        private ViewModels.MainViewModel ViewModel
+        {
+            get
+            {
+                return (ViewModels.MainViewModel)this.DataContext;
+            }
+        }
+
+        private void cb_AppType_DropDownClosed(object sender, EventArgs e)
+        {
+            this.ViewModel.SelectAppTypeCommand.Execute(((ComboBox)sender).SelectedItem);
+        }
+
+        private void cb_SpdCtrlMode_DropDownClosed(object sender, EventArgs e)
+        {
+            this.ViewModel.SelectSpdCtrlCommand.Execute(null);
+        }
+
+        private void cb_Direction_DropDownClosed(object sender, EventArgs e)
+        {
+            this.ViewModel.SelectDirectionCommand.Execute(null);
+        }
+
+        /// <summary>
+        /// 引脚下拉框：Tag 是功能名称（Direction、FG、Debug、VSense、ISense、Key、Curve）
+        /// </summary>
+        private void cb_PinEnable_DropDownClosed(object sender, EventArgs e)
+        {
+            this.ViewModel.SelectPinEnableCommand.Execute(((ComboBox)sender).Tag);
+        }
+
+        private void cb_UserCtrlMode_DropDownClosed(object sender, EventArgs e)
+        {
+            this.ViewModel.SelectUserCtrlModeCommand.Execute(null);
+        }
+
+        private void cb_GearNum_DropDownClosed(object sender, EventArgs e)
+        {
+            this.ViewModel.SelectKeyGearCommand.Execute(null);
+        }
+
+        private void cb_CurveNum_DropDownClosed(object sender, EventArgs e)
+        {
+            this.ViewModel.SelectCurveCommand.Execute(null);
         }
 
         #endregion
