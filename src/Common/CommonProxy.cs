@@ -16,7 +16,7 @@ namespace BLDC_CTRL1.Common
         public string GetProjectName(string path)
         {
             int i = 1;
-            while (Directory.Exists(Path.Combine(path ?? "", "Project" + i)))
+            while (Directory.Exists(Path.Combine(path, "Project" + i)))
             {
                 i++;
             }

@@ -35,19 +35,16 @@ namespace BLDC_CTRL1.Common
                 {
                     if (IsKeyLine(lines[i], key))
                     {
-                        lastLine = -1;
                         lines[i] = key + "=" + value;
-                        break;
+                        File.WriteAllLines(this.path, lines);
+                        return;
                     }
                     if (lines[i].Trim().Length > 0)
                     {
                         lastLine = i;
                     }
                 }
-                if (lastLine >= 0)
-                {
-                    lines.Insert(lastLine + 1, key + "=" + value);
-                }
+                lines.Insert(lastLine + 1, key + "=" + value);
             }
             File.WriteAllLines(this.path, lines);
         }
