@@ -231,7 +231,8 @@ namespace BLDC_CTRL1.ViewModels
 
                 // The build and flash steps run on a task so the window stays responsive. The task
                 // starts without being awaited, so the command handler returns before the build
-                // ends, and exceptions inside the task do not reach its catch block.
+                // ends, and exceptions inside the task do not reach its catch block: a
+                // continuation reports and logs them instead.
                 Task t = new Task(() => {
                     string ideFile = @"C:\PADAUK_Tool" + @"\" + this.SelectIde + "\\FPPA IDE.exe";
                     string writerFile = @"C:\PADAUK_Tool" + @"\" + this.SelectIde + "\\Writer.exe";
@@ -280,13 +281,13 @@ namespace BLDC_CTRL1.ViewModels
                                 // The timestamp gives each build its own file name in the project
                                 // folder. The "_debug" suffix marks builds made with the debug
                                 // UART enabled.
-                                ideOutputFile = IdeFolder + @"\" + this.ProjectName + @"_" + DateTime.Now.ToString("yyyyMMddhhmmss") + "_debug.PDK";
-                                ideOutputIniFile = IdeFolder + @"\" + this.ProjectName + @"_" + DateTime.Now.ToString("yyyyMMddhhmmss") + "_debug.ini";
+                                ideOutputFile = IdeFolder + @"\" + this.ProjectName + @"_" + DateTime.Now.ToString("yyyyMMddHHmmss") + "_debug.PDK";
+                                ideOutputIniFile = IdeFolder + @"\" + this.ProjectName + @"_" + DateTime.Now.ToString("yyyyMMddHHmmss") + "_debug.ini";
                             }
                             else
                             {
-                                ideOutputFile = IdeFolder + @"\" + this.ProjectName + @"_" + DateTime.Now.ToString("yyyyMMddhhmmss") + ".PDK";
-                                ideOutputIniFile = IdeFolder + @"\" + this.ProjectName + @"_" + DateTime.Now.ToString("yyyyMMddhhmmss") + ".ini";
+                                ideOutputFile = IdeFolder + @"\" + this.ProjectName + @"_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".PDK";
+                                ideOutputIniFile = IdeFolder + @"\" + this.ProjectName + @"_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".ini";
                             }
                             // Copies overwrite existing files, so two builds with the same
                             // timestamp replace each other.
@@ -325,12 +326,11 @@ namespace BLDC_CTRL1.ViewModels
                                         else if(File.Exists(writerFile) && File.Exists(ideOutputFile))
                                         {
                                             p.Start();
-                                            // Paths containing spaces and paths without them are
-                                            // passed to the writer in two different ways, so keep
-                                            // both branches in step when editing the command.
+                                            // The .PDK path is quoted in both branches, so a path
+                                            // with spaces reaches the writer as one argument.
                                             if (ideOutputFile.Contains(" "))
                                             {
-                                                p.StandardInput.WriteLine("\"" + writerFile + "\" " + ideOutputFile);
+                                                p.StandardInput.WriteLine("\"" + writerFile + "\" \"" + ideOutputFile + "\"");
                                             }
                                             else
                                             {
@@ -375,6 +375,10 @@ namespace BLDC_CTRL1.ViewModels
                         MessageBox.Show("生成PDK出错，检测程序配置！", "提示：", MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                 });
+                t.ContinueWith((Task faulted) => {
+                    MessageBox.Show("生成PDK出错！", "提示：", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    Logger.WriteError(faulted.Exception.ToString());
+                }, TaskContinuationOptions.OnlyOnFaulted);
                 t.Start();
             }
         }
@@ -712,9 +716,9 @@ namespace BLDC_CTRL1.ViewModels
                 sb.AppendLine("#define FAN_RESET_TIME\t\t\t" + (int.Parse(this.MotorParas.FanResetTime) * 10).ToString() + "\t//0.1");
                 sb.AppendLine("#define FAN_SOFTSTART_DELAY\t\t" + this.MotorParas.SoftStartDelay + "\t//ms");
                 // Brake time also uses int.Parse and is written even when IsBrake is off. In that
-                // case CheckParameters does not check it for emptiness, so an empty BrakeTime
-                // throws here.
-                sb.AppendLine("#define FAN_BRAKES_TIME\t\t\t" + (int.Parse(this.MotorParas.BrakeTime) * 10).ToString() + "\t//0.1");
+                // case CheckParameters does not check it for emptiness, so an empty BrakeTime is
+                // written as 0.
+                sb.AppendLine("#define FAN_BRAKES_TIME\t\t\t" + (string.IsNullOrEmpty(this.MotorParas.BrakeTime) ? 0 : int.Parse(this.MotorParas.BrakeTime) * 10).ToString() + "\t//0.1");
                 sb.AppendLine("#define FAN_SOFTSTART_STARTDUTY\t" + this.MotorParas.SoftStartDuty + "\t//%");
                 sb.AppendLine("#define FAN_SOFTSTART_ENDDUTY\t" + this.MotorParas.SoftEndDuty + "\t//%");
 
@@ -1146,7 +1150,7 @@ namespace BLDC_CTRL1.ViewModels
                             else
                             {
                                 PWM_in_curve += "\tPWM_DUTY_0PERCENT(" + this.SeriesValues[i].Y + ")";
-                                sb.Append(PWM_in_curve+"};");
+                                sb.Append(PWM_in_curve);
                             }
                         }
                     }
