@@ -676,14 +676,14 @@ namespace BLDC_CTRL1.Views
             var box = sender as TextBox;
 
             // A lone "0" is never kept as a leading digit. Typing another 0 is refused, and any
-            // other key clears the box first, so "0" then "5" gives "5", not "05".
+            // other digit clears the box first, so "0" then "5" gives "5", not "05".
             if (box.Text.StartsWith("0") && box.Text.Length == 1)
             {
                 if (e.Text == "0")
                 {
                     e.Handled = true;
                 }
-                else
+                else if (!Regex.IsMatch(e.Text, @"[^0-9]+"))
                 {
                     box.Text = "";
                 }
@@ -708,7 +708,7 @@ namespace BLDC_CTRL1.Views
                 {
                     e.Handled = true;
                 }
-                else
+                else if (!Regex.IsMatch(e.Text, @"[^0-9]+"))
                 {
                     box.Text = "";
                 }
@@ -768,7 +768,7 @@ namespace BLDC_CTRL1.Views
                     {
                         e.Handled = false;
                     }
-                    else
+                    else if (!Regex.IsMatch(e.Text, @"[^0-9]+"))
                     {
                         box.Text = "";
                     }
@@ -786,7 +786,7 @@ namespace BLDC_CTRL1.Views
                 }
             }
 
-            if (Regex.IsMatch(e.Text, @"[^\d+\.{0,1}\d+]+"))
+            if (Regex.IsMatch(e.Text, @"[^0-9\.]+"))
             {
                 e.Handled = true;
                 return;
