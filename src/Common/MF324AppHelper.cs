@@ -34,6 +34,7 @@ namespace BLDC_CTRL1.Common
             // Without this, an XML comment among the children would come back as an XmlComment
             // node, and the casts to XmlElement below would throw.
             xrs.IgnoreComments = true;
+            xrs.CloseInput = true;
             XmlReader xmlReader = XmlReader.Create(xmlStream, xrs);
             XmlDocument doc = new XmlDocument();
             doc.Load(xmlReader);

@@ -36,6 +36,7 @@ namespace BLDC_CTRL1.Common
             // processing instruction or text inside a chip element would still make the cast
             // throw.
             xrs.IgnoreComments = true;
+            xrs.CloseInput = true;
             XmlReader xmlReader = XmlReader.Create(xmlStream, xrs);
             XmlDocument doc = new XmlDocument();
             doc.Load(xmlReader);
@@ -68,6 +69,7 @@ namespace BLDC_CTRL1.Common
             Stream xmlStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(config);
             XmlReaderSettings xrs = new XmlReaderSettings();
             xrs.IgnoreComments = true;
+            xrs.CloseInput = true;
             XmlReader xmlReader = XmlReader.Create(xmlStream, xrs);
             XmlDocument doc = new XmlDocument();
             doc.Load(xmlReader);
@@ -540,11 +542,12 @@ namespace BLDC_CTRL1.Common
             ObservableCollection<KeySpd> keyValuePairs = new ObservableCollection<KeySpd>();
             XmlReaderSettings xrs = new XmlReaderSettings();
             xrs.IgnoreComments = true;
+            xrs.CloseInput = true;
             XmlReader xmlReader = XmlReader.Create(xmlStream, xrs);
             XmlDocument doc = new XmlDocument();
             doc.Load(xmlReader);
             // There is no break, so every chip and package with matching names adds its gears, and
-            // duplicates appear twice. The reader is never closed here.
+            // duplicates appear twice.
             foreach (var configs in doc.SelectSingleNode("Config").ChildNodes)
             {
                 XmlElement configType = (XmlElement)configs;
@@ -579,6 +582,7 @@ namespace BLDC_CTRL1.Common
                     }
                 }
             }
+            xmlReader.Close();
             return keyValuePairs;
         }
 
@@ -591,6 +595,7 @@ namespace BLDC_CTRL1.Common
             ObservableCollection<SpdCurves> spdCurves = new ObservableCollection<SpdCurves>();
             XmlReaderSettings xrs = new XmlReaderSettings();
             xrs.IgnoreComments = true;
+            xrs.CloseInput = true;
             XmlReader xmlReader = XmlReader.Create(xmlStream, xrs);
             XmlDocument doc = new XmlDocument();
             doc.Load(xmlReader);
@@ -628,6 +633,7 @@ namespace BLDC_CTRL1.Common
                     }
                 }
             }
+            xmlReader.Close();
             return spdCurves;
         }
 
@@ -640,6 +646,7 @@ namespace BLDC_CTRL1.Common
             List<string> ios = new List<string>();
             XmlReaderSettings xrs = new XmlReaderSettings();
             xrs.IgnoreComments = true;
+            xrs.CloseInput = true;
             XmlReader xmlReader = XmlReader.Create(xmlStream, xrs);
             XmlDocument doc = new XmlDocument();
             doc.Load(xmlReader);
@@ -683,6 +690,7 @@ namespace BLDC_CTRL1.Common
                     }
                 }
             }
+            xmlReader.Close();
             return ios;
         }
     }

@@ -24,7 +24,7 @@ namespace BLDC_CTRL1.Common
 
             // Comments must be skipped, because every child node below is cast to XmlElement and a
             // comment node would throw.
-            var readerSetting = new XmlReaderSettings() { IgnoreComments = true };
+            var readerSetting = new XmlReaderSettings() { IgnoreComments = true, CloseInput = true };
             XmlReader reader = XmlReader.Create(myStream, readerSetting);
             XmlDocument doc = new XmlDocument();
             doc.Load(reader);
