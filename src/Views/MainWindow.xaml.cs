@@ -305,7 +305,7 @@ namespace BLDC_CTRL1.Views
             double canvas_width = MyCanvas.Width;//获取画布的宽度
             // This is the fixed height of the drawing area. The 180-wide body is centred in it
             // vertically: top = 390 / 2 - 90 = 105.
-            double qfn_width = 390;//绘制区域的高度
+            double qfn_height = 390;//绘制区域的高度
             //绘制背景
             Rectangle rect = new Rectangle();
             rect.Width = 180;
@@ -315,7 +315,7 @@ namespace BLDC_CTRL1.Views
             rect.StrokeThickness = 2;
             MyCanvas.Children.Add(rect);
             rect.SetValue(Canvas.LeftProperty, (canvas_width - 180) / 2);
-            rect.SetValue(Canvas.TopProperty, qfn_width / 2 - 90);
+            rect.SetValue(Canvas.TopProperty, qfn_height / 2 - 90);
             //小圆点
             Ellipse ellipse = new Ellipse();
             ellipse.Width = 15;
@@ -323,7 +323,7 @@ namespace BLDC_CTRL1.Views
             ellipse.Fill = Brushes.Gray;
             MyCanvas.Children.Add(ellipse);
             ellipse.SetValue(Canvas.LeftProperty, (canvas_width - 180) / 2 + 5);
-            ellipse.SetValue(Canvas.TopProperty, qfn_width / 2 - 90+5);
+            ellipse.SetValue(Canvas.TopProperty, qfn_height / 2 - 90+5);
 
             MyCanvas.Height = 390;
             
@@ -346,14 +346,14 @@ namespace BLDC_CTRL1.Views
                 // Four 18-px pins share the 180-px side with five equal gaps: (180 - 72) / 5 =
                 // 21.6. Pin i's top is 105 + 18 * i + 21.6 * (i + 1), so i = 0 is at 126.6 and i =
                 // 3 is at 240.4, which leaves a 21.6 gap before the body's bottom at 285.
-                border1.SetValue(Canvas.TopProperty, (qfn_width - rect.Height) / 2 + 18 * i + (rect.Height - 18 * 4) / 5 * (i + 1));
+                border1.SetValue(Canvas.TopProperty, (qfn_height - rect.Height) / 2 + 18 * i + (rect.Height - 18 * 4) / 5 * (i + 1));
                 StackPanel stackPanel1 = new StackPanel();
                 stackPanel1.Orientation = Orientation.Horizontal;
                 MyCanvas.Children.Add(stackPanel1);
                 // The labels are right-anchored 40 px left of the stub's outer end, so long names
                 // grow leftwards.
                 stackPanel1.SetValue(Canvas.RightProperty, (canvas_width + rect.Width) / 2 +30+ 10);
-                stackPanel1.SetValue(Canvas.TopProperty, (qfn_width - rect.Height) / 2 + 18 * i + (rect.Height - 18 * 4) / 5 * (i + 1));
+                stackPanel1.SetValue(Canvas.TopProperty, (qfn_height - rect.Height) / 2 + 18 * i + (rect.Height - 18 * 4) / 5 * (i + 1));
                 //标注芯片引脚名称---可有可无
                 if (!string.IsNullOrEmpty(Pins[i].DefName))//先读取管脚描述，如果存在则将管脚描述显示在管脚的左侧
                 {
@@ -409,13 +409,13 @@ namespace BLDC_CTRL1.Views
                 border1.SetValue(Canvas.LeftProperty, (canvas_width - rect.Width) / 2+18*i+ (rect.Width - 18 * 4) / 5 * (i + 1));
                 // (390 + 180) / 2 = 285 is the body's bottom edge, so the stub hangs below the
                 // body.
-                border1.SetValue(Canvas.TopProperty, (qfn_width + rect.Height) / 2);
+                border1.SetValue(Canvas.TopProperty, (qfn_height + rect.Height) / 2);
                 StackPanel stackPanel1 = new StackPanel();
                 stackPanel1.Orientation = Orientation.Horizontal;
                 stackPanel1.HorizontalAlignment = HorizontalAlignment.Right;
                 MyCanvas.Children.Add(stackPanel1);
                 stackPanel1.SetValue(Canvas.RightProperty, (canvas_width - rect.Width) / 2 + 18 * i + (rect.Width - 18 * 4) / 5 * (i + 1));
-                stackPanel1.SetValue(Canvas.TopProperty, (qfn_width + rect.Height) / 2 + 35-10);
+                stackPanel1.SetValue(Canvas.TopProperty, (qfn_height + rect.Height) / 2 + 35-10);
                 // The label stack is rotated 270 degrees so the text runs vertically beside a
                 // bottom pin. ActualWidth and ActualHeight are still 0 at this point, before
                 // layout, so the centre here is the origin. The visible pivot comes from
@@ -465,24 +465,24 @@ namespace BLDC_CTRL1.Views
                 border2.BorderThickness = new Thickness(0, 2, 2, 2);
                 border2.BorderBrush = Brushes.Gray;
                 border2.Background = new SolidColorBrush(Color.FromArgb(255, 211, 211, 211));
-                TextBlock textBlockBottom = new TextBlock();
+                TextBlock textBlockRight = new TextBlock();
                 // The right side counts upward from the bottom. Row i is pin 3 * pin_count - i, so
                 // for 4 per side row 0 is pin 12, and it matches Pins[3 * pin_count - i - 1].
-                textBlockBottom.Text = (pin_count * 3 - i).ToString();
-                textBlockBottom.HorizontalAlignment = HorizontalAlignment.Center;
-                textBlockBottom.VerticalAlignment = VerticalAlignment.Center;
-                border2.Child = textBlockBottom;
+                textBlockRight.Text = (pin_count * 3 - i).ToString();
+                textBlockRight.HorizontalAlignment = HorizontalAlignment.Center;
+                textBlockRight.VerticalAlignment = VerticalAlignment.Center;
+                border2.Child = textBlockRight;
                 MyCanvas.Children.Add(border2);
                 // (520 + 180) / 2 = 350 is the body's right edge, where the stub begins.
                 border2.SetValue(Canvas.LeftProperty, ((canvas_width + rect.Width) / 2));
-                border2.SetValue(Canvas.TopProperty, (qfn_width - rect.Height) / 2 + 18 * i + (rect.Height - 18 * 4) / 5 * (i + 1));
+                border2.SetValue(Canvas.TopProperty, (qfn_height - rect.Height) / 2 + 18 * i + (rect.Height - 18 * 4) / 5 * (i + 1));
 
-                StackPanel stackPanel12 = new StackPanel();
-                stackPanel12.Orientation = Orientation.Horizontal;
-                MyCanvas.Children.Add(stackPanel12);
+                StackPanel stackPanelRight = new StackPanel();
+                stackPanelRight.Orientation = Orientation.Horizontal;
+                MyCanvas.Children.Add(stackPanelRight);
                 // 40 = the 30-px stub plus 10 px of gap.
-                stackPanel12.SetValue(Canvas.LeftProperty, (canvas_width + rect.Width) / 2 + 40);
-                stackPanel12.SetValue(Canvas.TopProperty, (qfn_width - rect.Height) / 2 + 18 * i + (rect.Height - 18 * 4) / 5 * (i + 1));
+                stackPanelRight.SetValue(Canvas.LeftProperty, (canvas_width + rect.Width) / 2 + 40);
+                stackPanelRight.SetValue(Canvas.TopProperty, (qfn_height - rect.Height) / 2 + 18 * i + (rect.Height - 18 * 4) / 5 * (i + 1));
                 //标注芯片引脚名称---可有可无
 
                 TextBlock pinName2 = new TextBlock();
@@ -491,7 +491,7 @@ namespace BLDC_CTRL1.Views
                 pinName2.Foreground = Brushes.Blue;
                 pinName2.Margin = new Thickness(0, 0, 0, 0);
                 pinName2.HorizontalAlignment = HorizontalAlignment.Left;
-                stackPanel12.Children.Add(pinName2);
+                stackPanelRight.Children.Add(pinName2);
                 if (!string.IsNullOrEmpty(Pins[3 * pin_count - i - 1].FucName))
                 {
                     Pins[3 * pin_count - i - 1].FucName = "/" + Pins[3 * pin_count - i - 1].FucName;
@@ -501,7 +501,7 @@ namespace BLDC_CTRL1.Views
                     funname.Foreground = Brushes.Red;
                     funname.Margin = new Thickness(0, 0, 0, 0);
                     funname.HorizontalAlignment = HorizontalAlignment.Left;
-                    stackPanel12.Children.Add(funname);
+                    stackPanelRight.Children.Add(funname);
                 }
                 if (!string.IsNullOrEmpty(Pins[3 * pin_count - i - 1].DefName))//先是管脚名称，如果存在则将管脚名称显示在管脚的右侧
                 {
@@ -513,7 +513,7 @@ namespace BLDC_CTRL1.Views
                     defname.Margin = new Thickness(10, 0, 0, 0);
                     defname.Padding = new Thickness(5, 0, 5, 0);
                     defname.HorizontalAlignment = HorizontalAlignment.Left;
-                    stackPanel12.Children.Add(defname);
+                    stackPanelRight.Children.Add(defname);
                 }
                 //顶部引脚竖线
                 Border border3 = new Border();
@@ -532,20 +532,20 @@ namespace BLDC_CTRL1.Views
                 MyCanvas.Children.Add(border3);
                 border3.SetValue(Canvas.LeftProperty, (canvas_width - rect.Width) / 2+18*i + (rect.Width - 18 * 4) / 5 * (i + 1));
                 // 105 - 30 = 75, so the stub sits directly above the body's top edge.
-                border3.SetValue(Canvas.TopProperty, (qfn_width - rect.Height) / 2 - 30);
+                border3.SetValue(Canvas.TopProperty, (qfn_height - rect.Height) / 2 - 30);
 
-                StackPanel stackPanel13 = new StackPanel();
-                stackPanel13.Orientation = Orientation.Horizontal;
-                MyCanvas.Children.Add(stackPanel13);
-                stackPanel13.SetValue(Canvas.LeftProperty, (canvas_width - rect.Width) / 2 + 18 * i + (rect.Width - 18 * 4) / 5 * (i + 1));
-                stackPanel13.SetValue(Canvas.TopProperty, (qfn_width - rect.Height) / 2 - 30-10);
+                StackPanel stackPanelTop = new StackPanel();
+                stackPanelTop.Orientation = Orientation.Horizontal;
+                MyCanvas.Children.Add(stackPanelTop);
+                stackPanelTop.SetValue(Canvas.LeftProperty, (canvas_width - rect.Width) / 2 + 18 * i + (rect.Width - 18 * 4) / 5 * (i + 1));
+                stackPanelTop.SetValue(Canvas.TopProperty, (qfn_height - rect.Height) / 2 - 30-10);
                 RotateTransform rotateTransform2 = new RotateTransform(270);
-                rotateTransform2.CenterX = stackPanel13.ActualWidth / 2;
-                rotateTransform2.CenterY = stackPanel13.ActualHeight / 2;
-                stackPanel13.RenderTransform = rotateTransform2;
+                rotateTransform2.CenterX = stackPanelTop.ActualWidth / 2;
+                rotateTransform2.CenterY = stackPanelTop.ActualHeight / 2;
+                stackPanelTop.RenderTransform = rotateTransform2;
                 // The origin (0, 0) makes the rotation pivot on the stack's top-left corner, so
                 // the text rises upward from the top pins. The bottom row uses (1, 1) instead.
-                stackPanel13.RenderTransformOrigin = new Point(0, 0);
+                stackPanelTop.RenderTransformOrigin = new Point(0, 0);
 
                 //标注芯片引脚名称---可有可无
                 TextBlock pinName3 = new TextBlock();
@@ -554,7 +554,7 @@ namespace BLDC_CTRL1.Views
                 pinName3.Foreground = Brushes.Blue;
                 pinName3.Margin = new Thickness(0, 0, 0, 0);
                 pinName3.HorizontalAlignment = HorizontalAlignment.Right;
-                stackPanel13.Children.Add(pinName3);
+                stackPanelTop.Children.Add(pinName3);
                 if (!string.IsNullOrEmpty(Pins[4 * pin_count - i - 1].FucName))
                 {
                     Pins[4 * pin_count - i - 1].FucName = "/" + Pins[4 * pin_count - i - 1].FucName;
@@ -564,7 +564,7 @@ namespace BLDC_CTRL1.Views
                     funname.Foreground = Brushes.Red;
                     funname.Margin = new Thickness(0, 0, 0, 0);
                     funname.HorizontalAlignment = HorizontalAlignment.Right;
-                    stackPanel13.Children.Add(funname);
+                    stackPanelTop.Children.Add(funname);
                 }
                 if (!string.IsNullOrEmpty(Pins[4 * pin_count - i - 1].DefName))//先是管脚名称，如果存在则将管脚名称显示在管脚的右侧
                 {
@@ -576,7 +576,7 @@ namespace BLDC_CTRL1.Views
                     defname.Margin = new Thickness(10, 0, 0, 0);
                     defname.Padding = new Thickness(5, 0, 5, 0);
                     defname.HorizontalAlignment = HorizontalAlignment.Right;
-                    stackPanel13.Children.Add(defname);
+                    stackPanelTop.Children.Add(defname);
                 }
             }
             #endregion
@@ -803,7 +803,7 @@ namespace BLDC_CTRL1.Views
             var box = sender as TextBox;
             if (string.IsNullOrEmpty(box.Text))
             {
-                box.Text = 0 + "";
+                box.Text = "0";
             }
             else if (box.Text.EndsWith("."))
             {
@@ -826,8 +826,8 @@ namespace BLDC_CTRL1.Views
         /// </summary>
         private void btn_Isense_Click(object sender, RoutedEventArgs e)
         {
-            var winVsense = new WinIsense();
-            winVsense.ShowDialog();
+            var winIsense = new WinIsense();
+            winIsense.ShowDialog();
         }
 
         #endregion
@@ -839,7 +839,7 @@ namespace BLDC_CTRL1.Views
             // All three document entries search a folder under the program's base directory. If
             // the folder is missing or holds no match, nothing is opened and no message is shown.
             string InstructionDir = AppDomain.CurrentDomain.BaseDirectory + "Sources//Instruction";
-            string ffff = string.Empty;
+            string documentFile = string.Empty;
             if (Directory.Exists(InstructionDir))
             {
                 DirectoryInfo root = new DirectoryInfo(InstructionDir);
@@ -849,22 +849,22 @@ namespace BLDC_CTRL1.Views
                 {
                     if (fileInfo.Name.StartsWith("MF324_BLDC_Tool_UM"))
                     {
-                        ffff = fileInfo.FullName;
+                        documentFile = fileInfo.FullName;
                     }
                 }
             }
-            if (!string.IsNullOrEmpty(ffff))
+            if (!string.IsNullOrEmpty(documentFile))
             {
                 // Process.Start with a file path opens it in whatever program Windows has
                 // associated with that file type.
-                System.Diagnostics.Process.Start(ffff);
+                System.Diagnostics.Process.Start(documentFile);
             }
         }
 
         private void hd_Schematic_Click(object sender, RoutedEventArgs e)
         {
             string SchematicDir = AppDomain.CurrentDomain.BaseDirectory + "Sources//Schematic";
-            string ffff = string.Empty;
+            string documentFile = string.Empty;
             if (Directory.Exists(SchematicDir))
             {
                 DirectoryInfo root = new DirectoryInfo(SchematicDir);
@@ -874,21 +874,21 @@ namespace BLDC_CTRL1.Views
                     // for the manual and datasheet.
                     if (fileInfo.Name.EndsWith(".pdf"))
                     {
-                        ffff = fileInfo.FullName;
+                        documentFile = fileInfo.FullName;
                     }
                 }
 
             }
-            if (!string.IsNullOrEmpty(ffff))
+            if (!string.IsNullOrEmpty(documentFile))
             {
-                System.Diagnostics.Process.Start(ffff);
+                System.Diagnostics.Process.Start(documentFile);
             }
         }
 
         private void hd_Datasheet_Click(object sender, RoutedEventArgs e)
         {
             string DataSheetDir = AppDomain.CurrentDomain.BaseDirectory + "Sources//DataSheet";
-            string ffff = string.Empty;
+            string documentFile = string.Empty;
             if (Directory.Exists(DataSheetDir))
             {
                 DirectoryInfo root = new DirectoryInfo(DataSheetDir);
@@ -896,13 +896,13 @@ namespace BLDC_CTRL1.Views
                 {
                     if (fileInfo.Name.StartsWith("MF324 datasheet"))
                     {
-                        ffff = fileInfo.FullName;
+                        documentFile = fileInfo.FullName;
                     }
                 }
             }
-            if (!string.IsNullOrEmpty(ffff))
+            if (!string.IsNullOrEmpty(documentFile))
             {
-                System.Diagnostics.Process.Start(ffff);
+                System.Diagnostics.Process.Start(documentFile);
             }
         }
         #endregion
