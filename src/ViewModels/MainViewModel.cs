@@ -264,12 +264,12 @@ namespace BLDC_CTRL1.ViewModels
 
 
                         string[] errorData = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"Temps\" + this.ProjectName + ".ERR");
-                        int errorDataPostion = errorData.GetLength(0);
+                        int errorLineCount = errorData.GetLength(0);
 
                         // The build counts as successful only when the last line of the .ERR file
                         // is exactly "Success..". An empty .ERR file would make the index -1 and
                         // throw inside the task.
-                        if (errorData[errorDataPostion - 1] == "Success..")
+                        if (errorData[errorLineCount - 1] == "Success..")
                         {
                             string tempsPdkFile = AppDomain.CurrentDomain.BaseDirectory + @"Temps\" + this.ProjectName + ".PDK";
                             string tempsIniFile = AppDomain.CurrentDomain.BaseDirectory + @"Temps\" + this.ProjectName + ".ini";
@@ -309,17 +309,17 @@ namespace BLDC_CTRL1.ViewModels
                                 p.WaitForExit();
                                 p.Close();
 
-                                string devlopLogFile = @"C:\PADAUK_Tool" + @"\" + this.SelectIde + "\\Pgm_Cnt.LOG";
-                                if (File.Exists(devlopLogFile))
+                                string programmerLogFile = @"C:\PADAUK_Tool" + @"\" + this.SelectIde + "\\Pgm_Cnt.LOG";
+                                if (File.Exists(programmerLogFile))
                                 {
-                                    string[] devlopData = File.ReadAllLines(devlopLogFile);
-                                    int devlopDataPostion = devlopData.GetLength(0);
+                                    string[] programmerLogData = File.ReadAllLines(programmerLogFile);
+                                    int programmerLogLineCount = programmerLogData.GetLength(0);
 
-                                    if (devlopDataPostion != 0)
+                                    if (programmerLogLineCount != 0)
                                     {
                                         // A last log line starting with this value is taken as "no
                                         // programmer connected", so nothing is written to it.
-                                        if (devlopData[devlopDataPostion - 1].StartsWith("0xFFFFFFFF 0x0000 0x100"))
+                                        if (programmerLogData[programmerLogLineCount - 1].StartsWith("0xFFFFFFFF 0x0000 0x100"))
                                         {
                                             MessageBox.Show("连接烧录器失败！", "提示：", MessageBoxButton.OK, MessageBoxImage.Warning);
                                         }
@@ -978,8 +978,7 @@ namespace BLDC_CTRL1.ViewModels
         // create fppa1_h_file
         private void create_fppa1_h_file(string outputFile)
         {
-            string inputFile = "";
-            inputFile = "pack://application:,,,/BLDC_CTRL1.Module;component/PUBLIC/FPPA1.h";
+            string inputFile = "pack://application:,,,/BLDC_CTRL1.Module;component/PUBLIC/FPPA1.h";
             using (FileStream fs2 = new FileStream(outputFile, FileMode.Create))
             {
                 Application.GetResourceStream(new Uri(inputFile, UriKind.Absolute)).Stream.CopyTo(fs2);
@@ -989,8 +988,7 @@ namespace BLDC_CTRL1.ViewModels
         // create fppa1_c_file
         private void create_fppa1_c_file(string outputFile)
         {
-            string inputFile = "";
-            inputFile = "pack://application:,,,/BLDC_CTRL1.Module;component/PUBLIC/FPPA1.c";
+            string inputFile = "pack://application:,,,/BLDC_CTRL1.Module;component/PUBLIC/FPPA1.c";
             using (FileStream fs2 = new FileStream(outputFile, FileMode.Create))
             {
                 Application.GetResourceStream(new Uri(inputFile, UriKind.Absolute)).Stream.CopyTo(fs2);
@@ -1670,10 +1668,10 @@ namespace BLDC_CTRL1.ViewModels
                     }
                     else
                     {
-                        int pwmCnt = int.Parse(this.MotorParas.LcThreshold);
+                        int lcThreshold = int.Parse(this.MotorParas.LcThreshold);
                         // The LC threshold must be 50..200 mV in steps of 10, so 150 is accepted
                         // and 155 is rejected.
-                        if (pwmCnt < 50 || pwmCnt > 200 || (pwmCnt%10) != 0)
+                        if (lcThreshold < 50 || lcThreshold > 200 || (lcThreshold%10) != 0)
                         {
                             MessageBox.Show("LC触发电压值范围：50mV~200mV，10mV一阶！", "提示：", MessageBoxButton.OK, MessageBoxImage.Warning);
                             return false;
@@ -2705,8 +2703,8 @@ namespace BLDC_CTRL1.ViewModels
             }
 
             string pin = "";
-            string temp = obj.ToString();
-            switch (temp)
+            string function = obj.ToString();
+            switch (function)
             {
                 case "Direction":
                     pin = this.MotorParas.DirectionIO;
@@ -2735,19 +2733,19 @@ namespace BLDC_CTRL1.ViewModels
 
             if (this.PinTable.Count == 0)
             {
-                this.PinTable.Add(temp, pin);
+                this.PinTable.Add(function, pin);
             }
             else
             {
                 bool isExist = false;
                 foreach (KeyValuePair<string, string> kv in this.PinTable)
                 {
-                    if (kv.Value == pin && kv.Key != temp)
+                    if (kv.Value == pin && kv.Key != function)
                     {
                         isExist = true;
                         MessageBox.Show("该引脚已被使用，请重新选择！", "提示：", MessageBoxButton.OK, MessageBoxImage.Warning);
 
-                        switch (temp)
+                        switch (function)
                         {
                             case "Direction":
                                 this.MotorParas.DirectionIO = "";
@@ -2777,13 +2775,13 @@ namespace BLDC_CTRL1.ViewModels
                 }
                 if (!isExist)
                 {
-                    if (this.PinTable.ContainsKey(temp))
+                    if (this.PinTable.ContainsKey(function))
                     {
-                        this.PinTable[temp] = pin;
+                        this.PinTable[function] = pin;
                     }
                     else
                     {
-                        this.PinTable.Add(temp, pin);
+                        this.PinTable.Add(function, pin);
                     }
                 }
             }
@@ -2941,7 +2939,7 @@ namespace BLDC_CTRL1.ViewModels
         /// </summary>
         private void SelectKeyGearFunction(object obj)
         {
-            int tempGearNum = Convert.ToInt32(this.MotorParas.GearNum);
+            int tempGearNum = this.MotorParas.GearNum;
             int tempGearCnt = this.MotorParas.GearSpeed.Count;
             if (tempGearNum < tempGearCnt)
             {
@@ -2954,7 +2952,7 @@ namespace BLDC_CTRL1.ViewModels
             {
                 for (int i = 0; i < (tempGearNum - tempGearCnt); i++)
                 {
-                    this.MotorParas.GearSpeed.Add(new KeySpd { Gear = (tempGearCnt + i + 1).ToString(), Speed = 0.ToString()});
+                    this.MotorParas.GearSpeed.Add(new KeySpd { Gear = (tempGearCnt + i + 1).ToString(), Speed = "0"});
                 }
             }
         }
