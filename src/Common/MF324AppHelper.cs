@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Xml;
 using System.IO;
 using System.Reflection;
@@ -27,8 +26,6 @@ namespace BLDC_CTRL1.Common
         /// </summary>
         public void GetAppType(string AppType, MotorParas motorParas)
         {
-            // This list is never filled or returned.
-            List<string> PackageList = new List<string>();
             Stream xmlStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(config);
             XmlReaderSettings xrs = new XmlReaderSettings();
             // Without this, an XML comment among the children would come back as an XmlComment

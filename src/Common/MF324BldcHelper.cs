@@ -405,9 +405,8 @@ namespace BLDC_CTRL1.Common
                                 }
                                 else if (ele.GetAttribute("Name") == "GearNum")
                                 {
-                                    XmlNodeList gears = ele.ChildNodes;
                                     int i = 0;
-                                    foreach (XmlNode gear in gears)
+                                    foreach (XmlNode gear in ele.ChildNodes)
                                     {
                                         // Gear numbers are the 1-based position of the child, for
                                         // example "1", "2" and "3" for three gear children. Any
@@ -660,7 +659,6 @@ namespace BLDC_CTRL1.Common
                         XmlElement package = (XmlElement)packages;
                         if (package.GetAttribute("Name") == packName)
                         {
-                            XmlNodeList nodes = package.ChildNodes;
                             // For any other userMode the name stays an empty string. It then
                             // matches only entries with no Name attribute and usually returns an
                             // empty list.
@@ -675,7 +673,7 @@ namespace BLDC_CTRL1.Common
                             }
                             // All entries with the chosen name are concatenated, and the matches
                             // from every matching chip and package are added as well.
-                            foreach (var items in nodes)
+                            foreach (var items in package.ChildNodes)
                             {
                                 XmlElement ele = (XmlElement)items;
                                 if (ele.GetAttribute("Name") == ioname)

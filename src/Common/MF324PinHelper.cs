@@ -31,39 +31,39 @@ namespace BLDC_CTRL1.Common
 
             foreach (var chipNode in doc.SelectSingleNode("Config").ChildNodes)
             {
-                var node1 = (XmlElement)chipNode;
-                if (node1.GetAttribute("Name") == chipName)
+                var chipElem = (XmlElement)chipNode;
+                if (chipElem.GetAttribute("Name") == chipName)
                 {
-                    foreach (var packNode in node1.ChildNodes)
+                    foreach (var packNode in chipElem.ChildNodes)
                     {
-                        var node2 = (XmlElement)packNode;
-                        if (node2.GetAttribute("Name") == packName)
+                        var packElem = (XmlElement)packNode;
+                        if (packElem.GetAttribute("Name") == packName)
                         {
-                            foreach (var pinNode in node2.ChildNodes)
+                            foreach (var pinsNode in packElem.ChildNodes)
                             {
-                                var node3 = (XmlElement)pinNode;
-                                if (node3.GetAttribute("Name") == "Pins")
+                                var pinsElem = (XmlElement)pinsNode;
+                                if (pinsElem.GetAttribute("Name") == "Pins")
                                 {
-                                    foreach (var item in node3.ChildNodes)
+                                    foreach (var pinNode in pinsElem.ChildNodes)
                                     {
-                                        var node4 = (XmlElement)item;
-                                        if (node4.GetAttribute("Name") != null)
+                                        var pinElem = (XmlElement)pinNode;
+                                        if (pinElem.GetAttribute("Name") != null)
                                         {
                                             var pinTemp = new PinDto();
-                                            pinTemp.PinName = node4.GetAttribute("Name");
+                                            pinTemp.PinName = pinElem.GetAttribute("Name");
                                             // A missing DefName or FucName entry leaves that
                                             // property unset. A repeated one overwrites the
                                             // earlier value.
-                                            foreach (var end in node4.ChildNodes)
+                                            foreach (var propNode in pinElem.ChildNodes)
                                             {
-                                                var node5 = (XmlElement)end;
-                                                if (node5.GetAttribute("Name") == "DefName")
+                                                var propElem = (XmlElement)propNode;
+                                                if (propElem.GetAttribute("Name") == "DefName")
                                                 {
-                                                    pinTemp.DefName = node5.GetAttribute("Value");
+                                                    pinTemp.DefName = propElem.GetAttribute("Value");
                                                 }
-                                                if (node5.GetAttribute("Name") == "FucName")
+                                                if (propElem.GetAttribute("Name") == "FucName")
                                                 {
-                                                    pinTemp.FucName = node5.GetAttribute("Value");
+                                                    pinTemp.FucName = propElem.GetAttribute("Value");
                                                 }
                                             }
                                             result.Add(pinTemp);
